@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ScorePoint : MonoBehaviour{
+	private bool isTriggered;
+
+	private void OnTriggerEnter2D(Collider2D other) {
+		// Further entries are ignored until an exit, so overlapping colliders score once.
+		if(isTriggered)
+			return;
+
+		isTriggered = true;
+		if (other.CompareTag("Player"))
+			GameControl.m_control.AddPoint();
+	}
+
+	private void OnTriggerExit2D(Collider2D other) {
+		if(!isTriggered)
+			return;
+		
+		isTriggered = false;
+	}
+}
