@@ -13,7 +13,7 @@ namespace UnityEngine {
 	public struct Vector3 { public float x, y, z; }
 	public record struct Rect(float x, float y, float width, float height);
 	public class Transform { public Vector3 position; }
-	public enum KeyCode { Escape, Mouse0 }
+	public enum KeyCode { Escape }
 	public enum TextureFormat { RGB24 }
 
 	public class GameObject : Object {
