@@ -8,9 +8,10 @@ public class ScorePoint : MonoBehaviour{
 		if(isTriggered)
 			return;
 
-		isTriggered = true;
-		if (other.CompareTag("Player"))
+		if (other.CompareTag("Player")) {
+			isTriggered = true;
 			GameControl.m_control.AddPoint();
+		}
 	}
 
 	private void OnTriggerExit2D(Collider2D other) {
