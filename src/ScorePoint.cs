@@ -15,7 +15,7 @@ public class ScorePoint : MonoBehaviour{
 	}
 
 	private void OnTriggerExit2D(Collider2D other) {
-		if(!isTriggered)
+		if(!isTriggered || !other.CompareTag("Player"))
 			return;
 		
 		isTriggered = false;

@@ -7,7 +7,7 @@ using System.Reflection;
 using StbImageWriteSharp;
 
 namespace UnityEngine {
-	public class Object { public string name; }
+	public class Object { public string name; public static void Destroy(Object obj) {} }
 	public class SerializeField : Attribute {}
 	public record struct Vector2(float x, float y);
 	public struct Vector3 { public float x, y, z; }
@@ -135,7 +135,7 @@ namespace UnityEngine {
 	public class AudioClip : Object {}
 	public class AudioSource : Component { public void PlayOneShot(AudioClip clip) => Console.WriteLine(clip.name); }
 
-	public class Texture2D(int width, int height, TextureFormat format, bool mipChain) {
+	public class Texture2D(int width, int height, TextureFormat format, bool mipChain) : Object {
 		public void ReadPixels(Rect source, int x, int y) {}
 		public void Apply() {}
 		public byte[] EncodeToPNG() {

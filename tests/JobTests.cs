@@ -20,7 +20,6 @@ public class JobTests {
 	}
 
 	[Theory]
-	[InlineData("wait 3.1", "timeScale 0 | MainMenu on | MainUI off | GameOverMenu off | ScoreField 0 | HighScoreField 0")]
 	[InlineData(Play, "timeScale 1 | MainMenu off | MainUI on | GameOverMenu off")]
 	[InlineData(Play + "tap", "Bird 2,4")]
 	[InlineData(Play + "Bird OnCollisionEnter2D\ntap", "Bird 2,0")]
@@ -53,7 +52,7 @@ public class JobTests {
 	[Fact]
 	public void BestScoreIsKeptAcrossRunsAndRestartSkipsTheMenuOnce() {
 		Run(Play + "Pipe OnTriggerEnter2D\nGameControl RestartGame");
-		Assert.Contains("MainMenu on | MainUI off | GameOverMenu off | ScoreField 0 | HighScoreField 1", Run("wait 3.1")[^1]);
+		Assert.Contains("timeScale 0 | MainMenu on | MainUI off | GameOverMenu off | ScoreField 0 | HighScoreField 1", Run("wait 3.1")[^1]);
 	}
 
 	[Fact]
